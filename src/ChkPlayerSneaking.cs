@@ -1,0 +1,29 @@
+using Invector;
+using Invector.CharacterController;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChkPlayerSneaking : MonoBehaviour
+{
+	private void OnTriggerStay(Collider col)
+	{
+		// The flag makes this fire once; crouching again afterwards leaves the guard awake.
+		if (col.tag == "Player" && !this.GS.Player.GetComponent<Animator>().GetBool("Crouch") && !this.isCrouchFalse)
+		{
+			this.isCrouchFalse = true;
+			// The guard's AI sits on this trigger's parent object.
+			base.gameObject.transform.parent.GetComponent<v_AIController>().enabled = true;
+		}
+	}
+
+	private void Start()
+	{
+		this.GS = GameObject.Find("GameScript").GetComponent<GameScript>();
+		this.uicontroller = GameObject.Find("UIController").GetComponent<UIController>();
+	}
+
+	private GameScript GS;
+	private UIController uicontroller;
+	private bool isCrouchFalse;
+}
