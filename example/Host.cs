@@ -3,6 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Example
@@ -15,7 +16,9 @@ namespace Example
         public static void Execute(string line)
         {
             int hash = line.IndexOf('#');
-            string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            // A name with spaces is quoted: send "Vehicle Manager" HandBrakeApplied.
+            string[] words = Regex.Matches(hash >= 0 ? line.Substring(0, hash) : line, "\"([^\"]*)\"|(\\S+)")
+                .Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
             if (words.Length == 0)
                 return;
             try
@@ -58,7 +61,7 @@ namespace Example
                     break;
                 case "show":
                     if (w.Length > 1)
-                        Show(Find(w[1]));
+                        Show(Find(string.Join(" ", w.Skip(1))));
                     else
                         Console.WriteLine("scene " + Engine.ActiveSceneName + " time " + Time.time.ToString("0.00", Inv) + " timeScale " + Time.timeScale.ToString("0.00", Inv));
                     break;
@@ -149,7 +152,7 @@ namespace Example
             foreach (Component c in go.GetComponents<Component>())
             {
                 string line = "  " + c.GetType().Name + (c is Behaviour b ? (b.enabled ? " enabled" : " disabled") : c is Collider col ? (col.enabled ? " enabled" : " disabled") : "");
-                for (Type t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                for (Type t = c.GetType(); !(c is Transform) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
                 {
                     foreach (MemberInfo m in t.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     {
@@ -191,6 +194,8 @@ namespace Example
                 return f.ToString("0.###", Inv);
             if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is Vector3 || value is Vector2 || value is Color)
                 return value.ToString();
+            if (value is Material material)
+                return material.color.ToString();
             if (value is UnityEngine.Object o)
                 return o ? o.name : "null";
             if (value is IDictionary d)

@@ -109,9 +109,10 @@ namespace UnityEngine
             Time.Advance();
             foreach (Behaviour b in Live<Behaviour>().Where(b => b.awake && !b.started && b.isActiveAndEnabled).ToArray())
             {
+                if (!b.isActiveAndEnabled)
+                    continue;
                 b.started = true;
-                if (b.isActiveAndEnabled)
-                    Call(b, "Start", null);
+                Call(b, "Start", null);
             }
             if (Time.timeScale > 0)
             {

@@ -91,9 +91,12 @@ namespace UnityEngine
             Quaternion worldRotation = rotation;
             Vector3 worldScale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
+            bool kept = root.gameObject.keptOnLoad;
             if (parentValue != null)
                 parentValue.children.Remove(this);
             parentValue = newParent;
+            if (newParent == null && kept)
+                gameObject.keptOnLoad = true;
             if (newParent != null)
                 newParent.children.Add(this);
             if (worldPositionStays)
