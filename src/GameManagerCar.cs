@@ -42,6 +42,7 @@ public class GameManagerCar : MonoBehaviour {
     void Start() {
         // Replaces the tagged vehicle found in Awake with the LevelManager's Bus.
         SelectedVehicle = GameObject.Find("LevelsPositions").GetComponent<LevelManager>().Bus;
+        GetCheckPoints();
 
 
     }
