@@ -107,7 +107,7 @@ namespace Example
         public static void Send(GameObject go, string method, string arg)
         {
             bool sent = false;
-            foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            foreach (Component script in go.GetComponents<Component>())
             {
                 MethodInfo m = null;
                 for (Type t = script.GetType(); t != null && m == null; t = t.BaseType)
@@ -192,7 +192,7 @@ namespace Example
                 return "\"" + s + "\"";
             if (value is float f)
                 return f.ToString("0.###", Inv);
-            if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is Vector3 || value is Vector2 || value is Color)
+            if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is Vector3 || value is Vector2 || value is Color || value is Rect)
                 return value.ToString();
             if (value is Material material)
                 return material.color.ToString();

@@ -64,7 +64,6 @@ public class Attack_System : MonoBehaviour {
             WeaponsInHand[CurrentIndex].SetActive(true);
             
         }
-        NoWeapon();
         meleeManager.UpdateHandler();
         SetWeaponCharacterstics();
     }

@@ -8,6 +8,7 @@ public class ChkPlayerSneaking : MonoBehaviour
 {
 	private void OnTriggerStay(Collider col)
 	{
+		if (col.tag == "Player") this.GS.enemyGameobject = base.gameObject.transform.parent.gameObject;
 		// The flag makes this fire once; crouching again afterwards leaves the guard awake.
 		if (col.tag == "Player" && !this.GS.Player.GetComponent<Animator>().GetBool("Crouch") && !this.isCrouchFalse)
 		{

@@ -88,7 +88,7 @@ public class GameScript : MonoBehaviour
 
 	private bool isFidgetCollected;
 	[HideInInspector]
-	GameObject enemyGameobject;
+	public GameObject enemyGameobject;
 	private bool isSpAttacking;
 	public bool isFidgetThrowing;
 	bool isCrouching;
@@ -778,6 +778,7 @@ public class GameScript : MonoBehaviour
 	}
 	//Next Dialogues or Mission Enablers on Enemy Die
 	public void ChkEnemiesDeathCount(){
+		enemyDeathCount++;
 		print ("EnemyDied ? " + enemyDeathCount);
 		StartCoroutine(AfterEnemyDied());
 	}
@@ -938,8 +939,8 @@ public class GameScript : MonoBehaviour
 
 	//Btn for special attack
 	public void BtnSpecialMove(){
-		// Blocks a repeat grab for 1 second through DisableSpAttackFlag. It needs enemyGameobject
-		// set, and the enemy's AI controller stays disabled after the move.
+		// Blocks a repeat grab for 1 second through DisableSpAttackFlag. enemyGameobject is the guard
+		// set by the ChkPlayerSneaking trigger the player is in; its AI stays disabled after the move.
 		if(!isSpAttacking){
 		
 		enemyGameobject.GetComponent<Animator>().SetTrigger("specialMoveTrigger");

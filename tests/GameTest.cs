@@ -18,6 +18,7 @@ namespace Tests
             Console.SetOut(output);
             Engine.Reset();
             PlayerPrefs.DeleteAll();
+            Input.ResetInputAxes();
             typeof(MainMenuSC).GetField("isFirstTimeApp", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
             typeof(SoundManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             MainMenuSC.backFromGame = false;

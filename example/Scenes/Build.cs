@@ -23,6 +23,15 @@ namespace Example
             return Obj(name, parent, types);
         }
 
+        // The inactive root that holds prefab templates, as prefab assets stand outside a scene.
+        public static GameObject Prefabs()
+        {
+            foreach (GameObject go in Engine.AllObjects)
+                if (go.name == "Prefabs" && go.transform.parent == null)
+                    return go;
+            return Obj("Prefabs").Off();
+        }
+
         public static GameObject At(this GameObject go, float x, float y, float z)
         {
             go.transform.position = new Vector3(x, y, z);
