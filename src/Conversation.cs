@@ -55,11 +55,11 @@ public class Conversation : MonoBehaviour {
     }
     /// <summary>
     /// currentState false hides the game UI and shows the chat panel, true does the reverse;
-    /// movement is locked in both cases.
+    /// movement is locked while the chat panel shows.
     /// </summary>
     public void TogglePlayerSettings(bool currentState) {
-        player.GetComponent<vTopDownController>().stopMove = true;
-        player.GetComponent<vTopDownController>().LockMovement = true;
+        player.GetComponent<vTopDownController>().stopMove = !currentState;
+        player.GetComponent<vTopDownController>().LockMovement = !currentState;
         GameUI.SetActive(currentState);
         conversationPanel.SetActive(!currentState);
         // Only chats marked canComplete finish the level when they close.

@@ -14,6 +14,12 @@ namespace Invector.CharacterController
         public bool stopMove;
         public bool LockMovement;
         public bool crouch;
+
+        // The real controller's input sets crouch from its crouch button; here the host holds it with `axis Crouch 1`.
+        void Update()
+        {
+            crouch = Input.GetAxis("Crouch") > 0;
+        }
     }
 }
 
