@@ -59,10 +59,6 @@ namespace Invector
 public class Damage
 {
     public int damageValue;
-
-    public Damage()
-    {
-    }
 }
 
 public class vMeleeWeapon : MonoBehaviour

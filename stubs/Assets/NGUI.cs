@@ -110,11 +110,6 @@ public abstract class UITweener : MonoBehaviour
         onFinished.Add(new EventDelegate(del));
     }
 
-    public void AddOnFinished(EventDelegate del)
-    {
-        onFinished.Add(del);
-    }
-
     protected void Update()
     {
         DoUpdate();

@@ -11,10 +11,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D()
-        {
-        }
-
         public Texture2D(int width, int height)
         {
         }
@@ -64,12 +60,6 @@ namespace UnityEngine
             set { enabledValue = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return shared; }
-            set { shared = value; }
-        }
-
         // Like Unity, the first read gives this renderer its own copy of the shared material.
         public Material material
         {
@@ -88,12 +78,6 @@ namespace UnityEngine
                 owned = value;
             }
         }
-
-        public Material[] materials
-        {
-            get { return new[] { material }; }
-            set { material = value.Length > 0 ? value[0] : null; }
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -105,9 +89,8 @@ namespace UnityEngine
     {
         Dictionary<string, object> values = new Dictionary<string, object>();
         public bool applyRootMotion;
-        public float speed = 1;
 
-        // Every parameter set so far (bools and triggers as bool, floats, ints), for the host to read.
+        // Every parameter set so far (bools and triggers as bool, floats), for the host to read.
         public IDictionary<string, object> parameters
         {
             get { return new ReadOnlyDictionary<string, object>(values); }
@@ -115,23 +98,11 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { values[name] = value; }
         public void SetFloat(string name, float value) { values[name] = value; }
-        public void SetInteger(string name, int value) { values[name] = value; }
         public void SetTrigger(string name) { values[name] = true; }
-        public void ResetTrigger(string name) { values[name] = false; }
 
         public bool GetBool(string name)
         {
             return values.TryGetValue(name, out object value) && value is bool b && b;
-        }
-
-        public float GetFloat(string name)
-        {
-            return values.TryGetValue(name, out object value) && value is float f ? f : 0;
-        }
-
-        public int GetInteger(string name)
-        {
-            return values.TryGetValue(name, out object value) && value is int i ? i : 0;
         }
     }
 
@@ -144,11 +115,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool playOnAwake = true;
-        public bool mute;
         bool playing;
 
-        // Nothing sounds: playing only lasts until Stop or Pause, and a disabled source is not playing.
+        // Nothing sounds: playing only lasts until Stop, and a disabled source is not playing.
         public bool isPlaying
         {
             get { return playing && isActiveAndEnabled; }
@@ -156,9 +125,6 @@ namespace UnityEngine
 
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class AudioListener : Behaviour
@@ -233,13 +199,12 @@ namespace UnityEngine
         [EngineState] float createdAt = Time.time;
         [EngineState] float playedAt;
         [EngineState] bool played;
-        [EngineState] bool stopped;
 
         public bool isPlaying
         {
             get
             {
-                if (stopped || (!played && !playOnAwake))
+                if (!played && !playOnAwake)
                     return false;
                 return Time.time < (played ? playedAt : createdAt) + duration;
             }
@@ -248,7 +213,6 @@ namespace UnityEngine
         public void Play()
         {
             played = true;
-            stopped = false;
             playedAt = Time.time;
         }
 
@@ -256,22 +220,6 @@ namespace UnityEngine
         {
             foreach (ParticleSystem system in Systems(withChildren))
                 system.Play();
-        }
-
-        public void Stop()
-        {
-            stopped = true;
-        }
-
-        public void Stop(bool withChildren)
-        {
-            foreach (ParticleSystem system in Systems(withChildren))
-                system.Stop();
-        }
-
-        public bool IsAlive()
-        {
-            return isPlaying;
         }
 
         public bool IsAlive(bool withChildren)
@@ -305,17 +253,6 @@ namespace UnityEngine.AI
         public Vector3 destination
         {
             get { return hasDestination ? target : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public bool hasPath
-        {
-            get { return hasDestination; }
-        }
-
-        public float remainingDistance
-        {
-            get { return hasDestination ? Vector3.Distance(transform.position, target) : 0; }
         }
 
         // Like Unity, a disabled agent or one on an inactive object takes no destination.

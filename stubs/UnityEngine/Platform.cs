@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 
     // What the host set: a tap holds mouse button 0 down for one frame; axes keep their value until set again.
@@ -19,11 +19,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && tapped;
-        }
-
-        public static bool GetMouseButton(int button)
         {
             return button == 0 && tapped;
         }
@@ -78,21 +73,6 @@ namespace UnityEngine
             prefs[key] = value;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return prefs.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            prefs[key] = value;
-        }
-
         public static string GetString(string key)
         {
             return GetString(key, "");
@@ -111,11 +91,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return prefs.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            prefs.Remove(key);
         }
 
         public static void DeleteAll()
@@ -141,25 +116,12 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message); }
-        public static void Log(object message, Object context) { Write(message); }
         public static void LogWarning(object message) { Write(message); }
-        public static void LogWarning(object message, Object context) { Write(message); }
         public static void LogError(object message) { Write(message); }
-        public static void LogError(object message, Object context) { Write(message); }
 
         public static void DrawRay(Vector3 start, Vector3 dir)
         {
             Console.WriteLine("DrawRay " + start + " " + dir);
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-            DrawRay(start, dir);
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-        {
-            DrawRay(start, dir);
         }
     }
 }
