@@ -79,7 +79,7 @@ public class FightingScript : MonoBehaviour {
         if (dist > range && dist < maxRange && canCheckCrouch) {
              CheckPlayerCrouch();
         }
-        if (player && startAttack) {
+        if (player && startAttack && !die) {
             if (!agent.enabled) {
                 agent.enabled = true;
             }

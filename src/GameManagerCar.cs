@@ -103,6 +103,7 @@ public class GameManagerCar : MonoBehaviour {
     }
     public void LevelFail()
     {
+        gameState = GameState.LevelFail;
         StopSeletedCar();
         UIC.LevelFail();
     }

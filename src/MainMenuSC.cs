@@ -429,6 +429,7 @@ public class MainMenuSC : MonoBehaviour
 
 			BtnSettings.SetActive(true);
 			PrivacyBtn.SetActive(true);
+			MusicBtn.SetActive(true);
 			
 			buttons[2].GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(this, "EnableBack"));
 			backBtn.GetComponent<TweenPosition>().PlayReverse();

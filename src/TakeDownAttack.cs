@@ -61,8 +61,8 @@ public class TakeDownAttack : MonoBehaviour
 			GatherAround();
 		}
 
-		// Destroying the trigger ends this takedown for good; the button stays hidden since its
-		// Image was disabled.
+		// Destroying the trigger ends this takedown for good; the next trigger shows the button
+		// again.
 		Destroy(triggerObject.gameObject);
 	}
 

@@ -30,6 +30,7 @@ public class TakeDownTrigger : MonoBehaviour {
 		if(other.transform == player && !isTriggered)
 		{
 			btnTackle.SetActive(true);
+			btnTackle.GetComponent<Image>().enabled = true;
 
 			takeDown.player = player;
 			takeDown.police = police;

@@ -169,6 +169,9 @@ namespace Tests
             Assert.StartsWith("00:00:", text.text);
             Do("wait 1.6");
             Assert.True(UI.FailPopup.activeSelf);
+            Assert.Equal(GameManagerCar.GameState.LevelFail, GM.gameState);
+            Assert.Single(Output.Split('\n'), line => line.Contains("LEVEL FAILED b/c time."));
+            Assert.StartsWith("00:00:", text.text);
         }
 
         [Fact]

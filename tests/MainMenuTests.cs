@@ -108,7 +108,7 @@ namespace Tests
             Assert.Equal(0f, Shown("LevelSelection"));
             Assert.Equal(0f, Shown("BackBtn"));
             Assert.Equal(1f, Shown("logo"));
-            Assert.True(Active("BtnSettings") && Active("PrivacyBtn"));
+            Assert.True(Active("BtnSettings") && Active("PrivacyBtn") && Active("MusicBtn"));
             Obj("BtnTap").GetComponent<AudioSource>().Stop();
             Do("send MainMenuSC BackBtnPressed BackBtn");
             Assert.True(Playing("BtnTap"));

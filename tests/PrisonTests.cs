@@ -133,6 +133,11 @@ namespace Tests
             Assert.False(Active("FightingScript/Canvas"));
             Assert.Equal(1, Manager.killCount);
             Assert.False(Active("Player/Arrow"));
+            Vector3 lying = Obj("FightingScript").transform.position;
+            Move("Player", 290, 0);
+            Do("wait 1");
+            Assert.False(Obj("FightingScript").GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
+            Assert.Equal(lying, Obj("FightingScript").transform.position);
 
             Do("send TakeDownPolice Die");
             Assert.True(Active("Player/Arrow"));
@@ -176,6 +181,7 @@ namespace Tests
 
             Move("Player", 400, 17);
             Do("wait 0.1");
+            Assert.True(Active("btnTackle") && Obj("btnTackle").GetComponent<Image>().enabled);
             Do("send btnTackle TackleAttack");
             Do("wait 5.1");
             Assert.False(Guard("TakeDownPolice2").die);
