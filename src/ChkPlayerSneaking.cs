@@ -18,6 +18,11 @@ public class ChkPlayerSneaking : MonoBehaviour
 		}
 	}
 
+	private void OnTriggerExit(Collider col)
+	{
+		if (col.tag == "Player") this.GS.enemyGameobject = null;
+	}
+
 	private void Start()
 	{
 		this.GS = GameObject.Find("GameScript").GetComponent<GameScript>();

@@ -13,6 +13,7 @@ public class FidgetHitObject : MonoBehaviour
 		if (col.tag == "Painting")
 		{
 			col.gameObject.GetComponent<Animator>().SetTrigger("IsDead");
+			col.gameObject.GetComponent<NavAgentMove>().enabled = false;
 			GameObject.Find("GameScript").GetComponent<GameScript>().LevelCompStart();
 		}
 		// Matched by name, not tag. The door animates and the first child of level6Assets starts

@@ -409,6 +409,7 @@ public class GameScript : MonoBehaviour
 				Level1Enemies.SetActive(true);
 			}
 			if(LevelObjectiveIndex==9){
+				level1Boss.transform.FindChild("PlayerCollider").gameObject.SetActive(true);
 				level1Boss.transform.FindChild("PlayerCollider").GetComponent<BoxCollider>().enabled=true;
 			}
 			// This runs at every closing step, not only at step 9. The renderer is shown from the
@@ -708,6 +709,7 @@ public class GameScript : MonoBehaviour
 			ObjectiveTextImage.transform.GetChild(1).GetComponent<Button>().interactable=false;
 			ObjectiveTextImage.GetComponent<TweenPosition>().PlayReverse();
 			ObjectiveTextImage.GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(this,"AfterObjectiveAnimation"));
+			SetAllNavmesMovements(true);
 			if(level10ObjectiveIndex==2){
 				level10Enemies.SetActive(true);
 			}

@@ -33,6 +33,31 @@ namespace Tests
                 Do(command == "kill" ? "send GameScript ChkEnemiesDeathCount" : command == "ok" ? "send GameScript BtnOkClicked" : command);
         }
 
+        // OK as the player presses it: once the open panel is in place and its button has turned interactable.
+        static void Press(int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                for (int tries = 0; tries < 50 && !OkShown(); tries++)
+                    Do("wait 0.1");
+                Assert.True(OkShown());
+                Do("send GameScript BtnOkClicked");
+            }
+        }
+
+        static bool OkShown()
+        {
+            Transform panel = Game.ObjectiveTextImage.transform;
+            return panel.gameObject.activeInHierarchy && panel.localPosition == Vector3.zero && panel.GetChild(1).GetComponent<Button>().interactable;
+        }
+
+        // Presses of the attack button: each hits the enemies in the player's reach.
+        static void Attack(int presses)
+        {
+            for (int i = 0; i < presses; i++)
+                Run("axis Attack 1|wait 0.1|axis Attack 0|wait 0.1");
+        }
+
         static bool Active(string name) { return Obj(name).activeInHierarchy; }
         static string Text(string path) { return Obj(path).GetComponent<Text>().text; }
         static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
@@ -56,28 +81,45 @@ namespace Tests
         }
 
         [Fact]
-        public void G2_BriefingTypesAndCloses()
+        public void G2_Level1IsPlayedThroughByWalkingAndFighting()
         {
-            Level(2);
-            Do("wait 1");
-            Ok(1);
+            Level(1);
+            Press();
             Assert.True(Active("InGameUI"));
-            Do("wait 1.5");
-            Ok(1);
-            Do("wait 1.5");
-            Assert.Equal("Here is the sword for the mission.", Text("ObjectiveImage/Text"));
+            Run("wait 1|move Player -30 0 12|wait 0.1");
+            Press(3);
+            Run("wait 1|move Player -35 0 -13|wait 0.1");
+            Assert.False(Active("NavAgentMoveLevel1"));
+            Do("wait 2");
+            Assert.StartsWith("Mark:They have been here", Text("ObjectiveImage/Text"));
+            Press(3);
+            Do("move Player -30 0 29");
+            Attack(4);
+            Run("wait 2|move Player -27 0 29");
+            Attack(4);
+            Press(2);
+            Run("wait 1|move Player -30 0 12|wait 2");
+            Assert.Equal("Good Job on killing, they were pawns for the game.", Text("ObjectiveImage/Text"));
+            Press(2);
+            Do("wait 3.6");
+            Assert.True(Active("LevelSuccessPopup") && !Active("FailPopup"));
         }
 
         [Fact]
         public void G3_EnemyDeathsReopenBriefing()
         {
-            Level(2, 4);
+            Level(2);
+            Press();
+            Run("wait 1|move Player -30 0 12|wait 0.1");
+            Press(3);
             Run("wait 1.5|move Player -45 0 24|send GameScript BtnFidgetThrow|send Player ThrowObject|wait 1");
             Assert.True(Get<v_AIController>("L2Enemy1").isDead);
-            Do("wait 1.5");
-            Get<v_AIController>("L2Enemy2").TakeDamage(new Damage { damageValue = 100 });
+            Run("wait 0.7|move Player -42 0 29");
+            Attack(3);
+            Assert.False(Get<v_AIController>("L2Enemy2").isDead);
+            Attack(1);
             Assert.Contains("EnemyDied ? 2", Output);
-            Do("wait 1.9");
+            Do("wait 1.8");
             Assert.True(Active("InGameUI"));
             Do("wait 0.2");
             Assert.False(Active("InGameUI"));
@@ -86,13 +128,19 @@ namespace Tests
         }
 
         [Fact]
-        public void G4_SpPowerOpensObjective()
+        public void G4_MeetingSteeveThenPeterStopsThePlayerAndOpensTheObjective()
         {
-            Level(4, 2);
-            Run("wait 1.5|move Player -75 0 20|wait 0.1");
-            Assert.False(Active("SpPowerItem") || Get<vThirdPersonController>("Player").enabled || Active("InGameUI"));
+            Level(6);
+            Press();
+            Run("wait 1|move Player -105 0 12|wait 0.1");
+            Assert.False(Active("PlayerCollider") || Get<vThirdPersonController>("Player").enabled || Active("InGameUI"));
+            Press(4);
+            Run("wait 1|move Player -110 0 24|wait 0.1");
+            Assert.False(Active("Peter") || Get<vThirdPersonController>("Player").enabled);
             Do("wait 2");
-            Assert.StartsWith("Go to Steeve for power gifts", Text("ObjectiveImage/Text"));
+            Assert.StartsWith("Hi Peter!Steeve sent me", Text("ObjectiveImage/Text"));
+            Press(2);
+            Assert.True(Active("doorLEvel6"));
         }
 
         [Fact]
@@ -126,6 +174,9 @@ namespace Tests
             Assert.True(ai.enabled);
             Run("wait 1.1|send GameScript BtnSpecialMove");
             Assert.False(ai.enabled);
+            ai.enabled = true;
+            Run("move Player -135 0 -10|wait 1.1|send GameScript BtnSpecialMove");
+            Assert.True(ai.enabled);
         }
 
         [Fact]
@@ -141,6 +192,11 @@ namespace Tests
             Do("wait 3");
             Assert.True(Active("LevelSuccessPopup"));
             Assert.True(Vector3.Distance(Pos("MoveGangster"), Pos("GangsterDest")) < 1);
+
+            Level(10);
+            Press(2);
+            Run("kill|kill|wait 2.1|send GameScript BtnFidgetThrow|send Player ThrowObject|wait 12");
+            Assert.True(Active("LevelSuccessPopup") && !Active("FailPopup"));
         }
 
         [Fact]
@@ -222,9 +278,7 @@ namespace Tests
             Level(1);
             Run("move Player -50 0 -30|wait 0.1");
             Assert.False(Anim("PublicHitScript", "PersonDead"));
-            Do("move Player -30 0 0");
-            Get<Animator>("Player").SetBool("InAttack", true);
-            Run("wait 0.1|move Player -50 0 -30|wait 0.1");
+            Run("move Player -30 0 0|axis Attack 1|wait 0.1|move Player -50 0 -30|wait 0.1");
             Assert.True(Anim("PublicHitScript", "PersonDead"));
             Do("wait 4.5");
             Assert.True(Active("FailPopup"));
@@ -314,10 +368,12 @@ namespace Tests
         [Fact]
         public void G16_Camera()
         {
-            Level(1);
+            Run("pref LevelNumber 1|load MainGame|wait 0.1");
             Transform cam = Obj("Main Camera").transform;
             SmoothFollow follow = cam.GetComponent<SmoothFollow>();
-            Run("move Player -40 0 0|wait 0.1");
+            Assert.NotEqual(5, cam.position.y);
+            Run("wait 0.5|move Player -40 0 0|wait 0.1");
+            Assert.Equal(0, cam.GetComponent<CameraShake>().shakeDuration);
             Assert.Equal(new Vector3(-40, 5, -10), cam.position);
             Run("axis Mouse X 100|wait 0.5|axis Mouse X 0");
             Assert.InRange(cam.eulerAngles.y, 20, 340);
@@ -325,11 +381,6 @@ namespace Tests
             Assert.Equal(3, follow.distance);
             Run("move Player -100 0 -50|wait 0.1");
             Assert.Equal(10, follow.distance);
-            cam.GetComponent<CameraShake>().shakeDuration = 0.5f;
-            Do("wait 0.1");
-            Assert.NotEqual(5, cam.position.y);
-            Do("wait 1");
-            Assert.Equal(0, cam.GetComponent<CameraShake>().shakeDuration);
             Assert.Equal(0.346f, Get<Camera>("UIViewport").orthographicSize, 3);
         }
 
@@ -381,7 +432,7 @@ namespace Tests
             Level(level, clicks - 1);
             Assert.False(Active(shown));
             Ok(1);
-            Assert.True(Active(shown));
+            Assert.True(Active(shown) && Get<NavAgentMove>("NavAgentMoveStick").enabled);
         }
 
         [Theory]

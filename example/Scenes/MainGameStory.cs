@@ -72,6 +72,7 @@ namespace Example
 
             GameObject cam = Build.Obj("Main Camera", null, typeof(Camera), typeof(AudioListener), typeof(SmoothFollow),
                 typeof(CameraCollision), typeof(CameraShake)).Tagged("MainCamera").At(-30, 5, -10);
+            cam.GetComponent<CameraShake>().shakeDuration = 0.5f;
             cam.GetComponent<SmoothFollow>().target = player.transform;
             CameraCollision collision = cam.GetComponent<CameraCollision>();
             collision.changedHeight = 2;
@@ -86,10 +87,10 @@ namespace Example
             for (int n = 4; n <= 6; n++)
                 Build.Obj("levelPosition" + n + "BossPosition").At(-30 - 15 * (n - 1), 0, 12);
 
-            // Steeve: the player meets him on levels 1, 2 and 4-6; "PlayerCollider" opens the briefing once enabled.
+            // Steeve: the player meets him on levels 1, 2 and 4-6; walking into "PlayerCollider" opens the briefing.
             GameObject boss = Build.Obj("level1Boss", null, typeof(Animator), typeof(bl_MiniMapItem)).At(-30, 0, 12).Off();
             GameObject bossCollider = Build.Obj("PlayerCollider", boss, typeof(MeshRenderer), typeof(ItemCollected)).Tagged("SpPower");
-            bossCollider.Box(3, true).enabled = false;
+            bossCollider.Box(3, true);
             bossCollider.GetComponent<MeshRenderer>().enabled = false;
 
             GameObject prefabs = Build.Prefabs();
@@ -131,10 +132,12 @@ namespace Example
             TweenScale pulse = gameButtons.toggleBtn.Tween<TweenScale>();
             pulse.to = new Vector3(1.2f, 1.2f, 1.2f);
 
-            // Level 1: Mark walks Level1Path (the level fails when he gets away), then the street fight.
+            // Level 1: Mark walks Level1Path (the level fails when he gets away); catching him opens his lines. Then the street fight.
             gs.Level1Assets = Build.Obj("Level1Assets").Off();
             GameObject level1Path = Build.Obj("Level1Path");
-            StoryAgent("NavAgentMoveLevel1", gs.Level1Assets, -35, -10, level1Path);
+            GameObject mark = StoryAgent("NavAgentMoveLevel1", gs.Level1Assets, -35, -10, level1Path).Tagged("SpPower");
+            mark.AddComponent<ItemCollected>();
+            mark.Box(2, true);
             Build.Obj("Waypoint", level1Path).At(-35, 0, -16);
             Build.Obj("finalGObject", level1Path).At(-41, 0, -16);
             Build.Obj("finalGObjectRunDest").At(-50, 0, -16);
@@ -170,6 +173,8 @@ namespace Example
             GameObject door = Build.Obj("doorLEvel6", gs.level6Assets, typeof(Animator)).At(-100, 1, 30).Off();
             door.Box(2, false);
             door.GetComponent<Animator>().enabled = false;
+            // Peter, met after Steeve sends the player to him.
+            StoryItem("Peter", gs.level6Assets, "SpPower", -110, 24);
 
             // Levels 7-10: the city fights, the sneaking guards, the snitch and the gang boss.
             gs.level7Enemies = StoryEnemies("level7Enemies", "L7Enemy", -120, 30, 4, gs);

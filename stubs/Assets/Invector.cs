@@ -1,4 +1,4 @@
-// Stand-in for the Invector Third Person / Melee Combat templates (controllers, AI, melee manager, Damage): a plain stand-in that keeps state and moves nothing.
+// Stand-in for the Invector Third Person / Melee Combat templates (controllers, AI, melee manager, Damage): a plain stand-in that keeps state and moves nothing; its melee manager hits the enemies in reach on each press of the "Attack" axis.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -69,6 +69,26 @@ public class vMeleeWeapon : MonoBehaviour
 public class vMeleeManager : MonoBehaviour
 {
     public vMeleeWeapon currentMeleeWeaponRA;
+    public float hitReach = 2f;
+    public Damage hitDamage = new Damage { damageValue = 25 };
+    bool attacking;
+
+    /// <summary>
+    /// The real melee plays the attack from its attack button; here the host holds it with `axis Attack 1`.
+    /// A press sets the Animator's InAttack and hits every enemy within hitReach once; letting go clears it.
+    /// </summary>
+    void Update()
+    {
+        bool pressed = Input.GetAxis("Attack") > 0;
+        if (pressed == attacking)
+            return;
+        attacking = pressed;
+        GetComponent<Animator>().SetBool("InAttack", pressed);
+        if (pressed)
+            foreach (Invector.v_AIController enemy in FindObjectsOfType<Invector.v_AIController>())
+                if (Vector3.Distance(enemy.transform.position, transform.position) <= hitReach)
+                    enemy.TakeDamage(hitDamage);
+    }
 
     /// <summary>The real one refreshes the hit boxes of the held weapon; the stand-in has none.</summary>
     public void UpdateHandler()
