@@ -23,6 +23,8 @@ public class ChkPlayerDistance : MonoBehaviour
         if (col.tag == "Vehicle")
         {
             GetComponent<Animator>().SetTrigger("IsDead");
+            // Ends the distance check, so nothing resumes the dead person.
+            StopAllCoroutines();
             StopPerson();
 
             StartCoroutine(ChkLevelFail());

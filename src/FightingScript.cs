@@ -210,12 +210,23 @@ public class FightingScript : MonoBehaviour {
 		if(mgr.killCount >= mgr.totalKillCount) {
            player.FindChild("Arrow").gameObject.SetActive(true);
             Time.timeScale = .4f;
+            mgr.StartCoroutine(RestoreTimeScale());
             if (objectToOpen) {
                 GameObject.Find("DestinationLight").transform.position = objectToOpen.transform.position;
                 objectToOpen.SetActive(true);
             }
             
 		} 
+	}
+	/// <summary>
+	/// Runs on the ScriptManager, so the slow motion eases back to 1 even after every guard is
+	/// destroyed.
+	/// </summary>
+	IEnumerator RestoreTimeScale() {
+		while (Time.timeScale < 1) {
+			yield return null;
+			IncreaseTimeScale();
+		}
 	}
 	private void BloodEffect() {
 		GameObject blood = Instantiate(bloodObj,transform.position+new Vector3(0,2,0),transform.rotation) as GameObject;

@@ -717,7 +717,7 @@ public class GameScript : MonoBehaviour
 		else{
 			StartCoroutine(writeText(ObjectiveTextImage.transform.GetChild(0).transform.GetComponent<Text>(), Level10ObjectivesList[level10ObjectiveIndex], dialogueSpeed));
 			ObjectiveTextImage.transform.GetChild(1).GetComponent<Button>().interactable=false;	
-			if(level10ObjectiveIndex==2 ||level10ObjectiveIndex==3||level10ObjectiveIndex==6){
+			if(level10ObjectiveIndex==1 ||level10ObjectiveIndex==3||level10ObjectiveIndex==6){
 				ObjectiveTextImage.transform.GetChild(1).GetComponent<Image>().sprite=BtnImages[1];
 			}
 			else{

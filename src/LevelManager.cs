@@ -44,14 +44,14 @@ public class LevelManager : MonoBehaviour
         StartCoroutine(SetLevelAssets());
     }
     /// <summary>
-    /// Runs 0.45 s after Start so that objects found by name, such as GameManager and BGsound,
+    /// Runs 0.45 s after Start so that objects found by name, such as GameManager and BGSound,
     /// already exist.
     /// </summary>
     IEnumerator SetLevelAssets()
     {
         yield return new WaitForSeconds(0.45f);
-        if (GameObject.Find("BGsound"))
-        { GameObject.Find("BGsound").GetComponent<AudioSource>().volume = GameObject.Find("BGsound").GetComponent<AudioSource>().volume / 3.0f; }
+        if (GameObject.Find("BGSound"))
+        { GameObject.Find("BGSound").GetComponent<AudioSource>().volume = GameObject.Find("BGSound").GetComponent<AudioSource>().volume / 3.0f; }
         G_Manager = GameObject.Find("GameManager").GetComponent<TimerScript>();
         // Levels are 1-based in PlayerPrefs; level N uses child N-1 of Levels, so a stored value
         // past the child count throws.

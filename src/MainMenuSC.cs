@@ -88,16 +88,16 @@ public class MainMenuSC : MonoBehaviour
 			isFirstTimeApp = true;
 		}
 
-		// Resets sound, level and button sound to on every time the menu loads, overwriting saved
-		// choices.
-		PlayerPrefs.SetInt("Sound", 1);
+		// Sound and button sound are on until the player turns them off; the level resets to 1 every
+		// time the menu loads.
+		PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
 		PlayerPrefs.SetInt("LevelNumber", 1);
-		PlayerPrefs.SetInt("BtnSound", 1);
+		PlayerPrefs.SetInt("BtnSound", PlayerPrefs.GetInt("BtnSound", 1));
 		LevelButtons = new GameObject[10];
 		Time.timeScale = 1;
 
 
-		PlayerPrefs.SetInt("Sound", 1);
+		PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
 
 		btnTap = GameObject.Find("BtnTap").GetComponent<AudioSource>();
 
@@ -114,32 +114,30 @@ public class MainMenuSC : MonoBehaviour
 		{
 			GameObject.Find("BGSound").GetComponent<AudioSource>().volume = 1f;
 		}
-		// "BGsound" and "BGSound" differ in case, and Find matches names exactly, so these lookups
-		// may target another object.
-		if (GameObject.Find("BGsound"))
+		if (GameObject.Find("BGSound"))
 		{
-			GameObject.Find("BGsound").transform.position = GameObject.Find("Main Camera").transform.position;
+			GameObject.Find("BGSound").transform.position = GameObject.Find("Main Camera").transform.position;
 		}
 
 
 
 		if (PlayerPrefs.GetInt("Sound") == 1)
 		{
-			if (GameObject.Find("BGsound"))
+			if (GameObject.Find("BGSound"))
 			{
-				if (!GameObject.Find("BGsound").GetComponent<AudioSource>().isPlaying)
+				if (!GameObject.Find("BGSound").GetComponent<AudioSource>().isPlaying)
 				{
-					GameObject.Find("BGsound").GetComponent<AudioSource>().Play();
+					GameObject.Find("BGSound").GetComponent<AudioSource>().Play();
 				}
 				else
 				{
 					// Music already playing from a previous visit fades from 0.2 to 1 over 1.5 s;
 					// RemoveTweenVol strips the tween after 1 s.
-					GameObject.Find("BGsound").AddComponent<TweenVolume>();
-					GameObject.Find("BGsound").GetComponent<TweenVolume>().from = 0.2f;
-					GameObject.Find("BGsound").GetComponent<TweenVolume>().to = 1f;
-					GameObject.Find("BGsound").GetComponent<TweenVolume>().duration = 1.5f;
-					GameObject.Find("BGsound").GetComponent<TweenVolume>().PlayForward();
+					GameObject.Find("BGSound").AddComponent<TweenVolume>();
+					GameObject.Find("BGSound").GetComponent<TweenVolume>().from = 0.2f;
+					GameObject.Find("BGSound").GetComponent<TweenVolume>().to = 1f;
+					GameObject.Find("BGSound").GetComponent<TweenVolume>().duration = 1.5f;
+					GameObject.Find("BGSound").GetComponent<TweenVolume>().PlayForward();
 
 					StartCoroutine("RemoveTweenVol");
 				}
@@ -150,9 +148,9 @@ public class MainMenuSC : MonoBehaviour
 		else
 		{
 			SoundBtn.GetComponent<RawImage>().texture = SoundText[0];
-			if (GameObject.Find("BGsound"))
+			if (GameObject.Find("BGSound"))
 			{
-				GameObject.Find("BGsound").GetComponent<AudioSource>().Stop();
+				GameObject.Find("BGSound").GetComponent<AudioSource>().Stop();
 			}
 		}
 
@@ -201,7 +199,7 @@ public class MainMenuSC : MonoBehaviour
 	IEnumerator RemoveTweenVol()
 	{
 		yield return new WaitForSeconds(1f);
-		Destroy(GameObject.Find("BGsound").GetComponent<TweenVolume>());
+		Destroy(GameObject.Find("BGSound").GetComponent<TweenVolume>());
 	}
 
 
@@ -212,9 +210,9 @@ public class MainMenuSC : MonoBehaviour
 
 		if (PlayerPrefs.GetInt("BtnSound") == 1)
 			btnTap.Play();
-		if (GameObject.Find("BGsound"))
+		if (GameObject.Find("BGSound"))
 		{
-			GameObject.Find("BGsound").transform.parent = null;
+			GameObject.Find("BGSound").transform.parent = null;
 		}
 
 		BtnSettings.SetActive(false);
@@ -269,19 +267,18 @@ public class MainMenuSC : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("BtnSound") == 1) btnTap.Play();
 
-		// A value of 1 selects the off texture and starts the music, so the Sound flag and audio
-		// state run opposite here.
+		// A value of 1 means the sound is on, so a press turns it off: off texture, music stopped.
 		if (PlayerPrefs.GetInt("Sound", 1) == 1)
 		{
 			PlayerPrefs.SetInt("Sound", 0);
 			SoundBtn.GetComponent<RawImage>().texture = SoundText[0];
-			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Play(); }
+			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Stop(); }
 		}
 		else
 		{
 			PlayerPrefs.SetInt("Sound", 1);
 			SoundBtn.GetComponent<RawImage>().texture = SoundText[1];
-			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Stop(); }
+			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Play(); }
 		}
 	}
 
@@ -294,14 +291,14 @@ public class MainMenuSC : MonoBehaviour
 			PlayerPrefs.SetInt("Music", 0);
 			MusicBtn.GetComponent<RawImage>().texture = null;
 			MusicBtn.GetComponent<RawImage>().color = new Color(1, 1, 1, 0);
-			if (GameObject.Find("BGsound")) { GameObject.Find("BGsound").GetComponent<AudioSource>().Stop(); }
+			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Stop(); }
 		}
 		else
 		{
 			PlayerPrefs.SetInt("Music", 1);
 			MusicBtn.GetComponent<RawImage>().texture = SoundText[1];
 			MusicBtn.GetComponent<RawImage>().color = new Color(1, 1, 1, 1);
-			if (GameObject.Find("BGsound")) { GameObject.Find("BGsound").GetComponent<AudioSource>().Play(); }
+			if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Play(); }
 		}
 	}
 
@@ -515,6 +512,7 @@ public class MainMenuSC : MonoBehaviour
 		// Missing keys read as 0, so an unset preference shows as off.
 		isBGM = Convert.ToBoolean(PlayerPrefs.GetInt("Sound", 0));
 		isSFX = Convert.ToBoolean(PlayerPrefs.GetInt("BtnSound", 0));
+		isGraphics = QualitySettings.shadows != ShadowQuality.All;
 
 		SettingsBG.transform.GetChild(0).GetChild(0).gameObject.SetActive(isBGM);
 		SettingsBG.transform.GetChild(1).GetChild(0).gameObject.SetActive(isSFX);
@@ -532,38 +530,38 @@ public class MainMenuSC : MonoBehaviour
 	{
 		if (sender.name.Contains("BGM"))
 		{
-			// For BGM and SFX the check mark is shown when the flag is false, and the saved value
-			// is the inverse of the flag.
+			// For BGM and SFX the check mark is shown when the flag is true, and the saved value
+			// is the flag.
 			isBGM = !isBGM;
 			if (isBGM)
 			{
 				PlayerPrefs.SetInt("Sound", 1);
-				if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Stop(); }
+				if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Play(); }
 			}
 			else
 			{
 				PlayerPrefs.SetInt("Sound", 0);
-				if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Play(); }
+				if (GameObject.Find("BGSound")) { GameObject.Find("BGSound").GetComponent<AudioSource>().Stop(); }
 			}
-			sender.transform.GetChild(0).transform.gameObject.SetActive(!isBGM);
+			sender.transform.GetChild(0).transform.gameObject.SetActive(isBGM);
 		}
 		if (sender.name.Contains("SFX"))
 		{
 			isSFX = !isSFX;
 			if (isSFX)
 			{
-				PlayerPrefs.SetInt("BtnSound", 0);
+				PlayerPrefs.SetInt("BtnSound", 1);
 			}
 			else
 			{
-				PlayerPrefs.SetInt("BtnSound", 1);
+				PlayerPrefs.SetInt("BtnSound", 0);
 			}
-			sender.transform.GetChild(0).transform.gameObject.SetActive(!isSFX);
+			sender.transform.GetChild(0).transform.gameObject.SetActive(isSFX);
 		}
 		if (sender.name.Contains("Graphics"))
 		{
-			// isGraphics starts false regardless of the current shadow setting, so the first click
-			// may not switch shadows as the box shows.
+			// isGraphics is true while shadows are off; opening the settings reads it from the
+			// current shadow setting.
 			isGraphics = !isGraphics;
 			if (isGraphics)
 			{

@@ -95,7 +95,7 @@ public class NavAgentMove : MonoBehaviour {
 		} else {
 			timeStay = 0;
 			anim.SetFloat ("AxisY", 1f);
-			anim.SetBool ("Walking", false);
+			anim.SetBool ("Walking", true);
 		}
 	}
 

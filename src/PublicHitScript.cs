@@ -16,8 +16,8 @@ public class PublicHitScript : MonoBehaviour
 		}
 		MonoBehaviour.print("rootTaG?" + col.transform.root.tag);
 		// The root tag is checked so any collider under the player counts. A hit counts only while
-		// the player's Animator has InAttack set.
-		if (col.transform.root && col.transform.root.tag == "Player" && this.GS.Player.GetComponent<Animator>().GetBool("InAttack"))
+		// the player's Animator has InAttack set, and only once: a dead person is not hit again.
+		if (col.transform.root && col.transform.root.tag == "Player" && this.GS.Player.GetComponent<Animator>().GetBool("InAttack") && !base.GetComponent<Animator>().GetBool("PersonDead"))
 		{
 			MonoBehaviour.print("you killed wrong dude");
 			base.GetComponent<Animator>().SetTrigger("IsDead");

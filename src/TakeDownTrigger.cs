@@ -35,13 +35,12 @@ public class TakeDownTrigger : MonoBehaviour {
 			takeDown.player = player;
 			takeDown.police = police;
 
-			// Optional fields keep the button's previous values when unset here, so one trigger's
-			// object could carry over to the next.
+			// currentObject keeps the button's previous value when unset here, so one trigger's
+			// object could carry over to the next; nearPos is cleared when unset.
 			if(currentObject)
 				takeDown.objectToOpen = currentObject;
 
-			if(nearPos)
-				takeDown.nearPos = nearPos;
+			takeDown.nearPos = nearPos;
 
 			takeDown.canDie = canDieObject;
 

@@ -47,15 +47,22 @@ namespace Tests
             Do("wait 0.1");
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "Sound", "LevelNumber", "BtnSound", "FeedbackCount" }.Select(k => PlayerPrefs.GetInt(k)));
             Assert.True(Active("blackBG") && Active("ContentImage"));
+            Assert.True(Playing("BGSound"));
             Assert.Contains("ASYNC LOAD STARTED", Output);
             Do("wait 10.5");
             Assert.False(Active("blackBG") || Active("ContentImage"));
             Assert.True(Active("piranhaAnimation"));
             Assert.Equal("MainMenu", Engine.ActiveSceneName);
             GameObject music = Obj("BGSound");
+            // Sound and button sound the player turned off stay off on the next load.
+            Do("pref Sound 0");
+            Do("pref BtnSound 0");
             Do("load MainMenu");
             Do("wait 0.1");
             Assert.Same(music, Engine.AllObjects.Single(go => go.name == "BGSound"));
+            Assert.Equal(new[] { 0, 0 }, new[] { "Sound", "BtnSound" }.Select(k => PlayerPrefs.GetInt(k)));
+            Assert.False(Playing("BGSound"));
+            Assert.Equal("SoundOff", Obj("SoundBtn").GetComponent<RawImage>().texture.name);
             Assert.False(Active("blackBG"));
             Assert.Equal(2, PlayerPrefs.GetInt("FeedbackCount"));
         }
@@ -122,20 +129,19 @@ namespace Tests
             Do("send MainMenuSC SoundBtnPressed");
             Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
             Assert.Equal("SoundOff", Obj("SoundBtn").GetComponent<RawImage>().texture.name);
-            Assert.True(Playing("BGSound"));
+            Assert.False(Playing("BGSound"));
             Do("send MainMenuSC SoundBtnPressed");
             Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
             Assert.Equal("SoundOn", Obj("SoundBtn").GetComponent<RawImage>().texture.name);
-            Assert.False(Playing("BGSound"));
-            Assert.True(Playing("BGsound"));
+            Assert.True(Playing("BGSound"));
             Do("send MainMenuSC MusicBtnPressed");
             Assert.Equal(0, PlayerPrefs.GetInt("Music"));
             Assert.Equal(0f, Obj("MusicBtn").GetComponent<RawImage>().color.a);
-            Assert.False(Playing("BGsound"));
+            Assert.False(Playing("BGSound"));
             Do("send MainMenuSC MusicBtnPressed");
             Assert.Equal(1, PlayerPrefs.GetInt("Music"));
             Assert.Equal("SoundOn", Obj("MusicBtn").GetComponent<RawImage>().texture.name);
-            Assert.True(Playing("BGsound"));
+            Assert.True(Playing("BGSound"));
         }
 
         [Fact]
@@ -149,8 +155,7 @@ namespace Tests
             Assert.True(Active("BGM/Check") && Active("SFX/Check") && Active("Graphics/Check"));
             Do("send MainMenuSC BtnCheckBoxClicked BGM");
             Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
-            Assert.True(Playing("BGSound"));
-            Do("send MainMenuSC BtnCheckBoxClicked SFX");
+            Assert.False(Playing("BGSound") || Active("BGM/Check"));
             Do("send MainMenuSC BtnCheckBoxClicked SFX");
             Assert.Equal(0, PlayerPrefs.GetInt("BtnSound"));
             Assert.False(Active("SFX/Check"));

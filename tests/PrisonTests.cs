@@ -145,6 +145,16 @@ namespace Tests
             Do("wait 6");
             Assert.Throws<System.ArgumentException>(() => Obj("FightingScript"));
             Assert.Equal(1, Time.timeScale);
+
+            // The last guard left dies alone: the slow motion still ends once it is gone.
+            foreach (FightingScript guard in Object.FindObjectsOfType<FightingScript>())
+                if (guard.name != "Police1")
+                    guard.Die();
+            Do("wait 6");
+            Do("send Police1 Die");
+            Do("wait 15");
+            Assert.Throws<System.ArgumentException>(() => Obj("Police1"));
+            Assert.Equal(1, Time.timeScale);
         }
 
         [Fact]

@@ -259,7 +259,6 @@ namespace Tests
         [Theory]
         [InlineData(1, "move Player -60 0 -30", "FailPopup")]
         [InlineData(1, "move Player -70 0 -30", "LevelSuccessPopup")]
-        [InlineData(1, "move PlayerCar -40 0 -31", "FailPopup")]
         [InlineData(1, "ok|ok|ok|ok", "FailPopup")]
         [InlineData(10, "ok|ok|kill|kill", "FailPopup")]
         public void G11_FailAndFinishTriggers(int level, string commands, string popup)
@@ -270,6 +269,15 @@ namespace Tests
             Assert.False(Active(popup));
             Do("wait 13");
             Assert.True(Active(popup));
+        }
+
+        [Fact]
+        public void G11_PersonHitByTheCarStaysStoppedAndFails()
+        {
+            Level(1);
+            Run("move PlayerCar -40 0 -31|wait 4");
+            Assert.True(Get<NavMeshAgent>("ChkPlayerDistance").isStopped);
+            Assert.True(Active("FailPopup"));
         }
 
         [Fact]

@@ -51,7 +51,6 @@ namespace Example
             }
 
             Build.Obj("Vehicle Manager", null, typeof(VehicleStandardInput));
-            Build.Obj("BGsound", null, typeof(AudioSource)).GetComponent<AudioSource>().loop = true;
         }
 
         // Level n (inactive until LevelManager picks it): START, its stops, EndPoint 60 units ahead.

@@ -14,9 +14,8 @@ namespace Example
 
             Build.Obj("Main Camera", null, typeof(Camera), typeof(AudioListener)).Tagged("MainCamera").At(0, 1, -10);
             Build.Obj("BtnTap", null, typeof(AudioSource));
-            // MainMenuSC keeps BGSound across loads; the music source BGsound rides inside it (PlayBtnPressed unparents it).
+            // The music: MainMenuSC keeps BGSound across loads.
             GameObject bgSound = Build.Obj("BGSound", null, typeof(AudioSource));
-            Build.Obj("BGsound", bgSound, typeof(AudioSource));
             Build.Obj("SoundManager", null, typeof(AudioSource), typeof(SoundManager));
 
             var menu = Build.Obj("MainMenuSC", null, typeof(MainMenuSC)).GetComponent<MainMenuSC>();
