@@ -1,6 +1,5 @@
 using Invector;
 using Invector.CharacterController;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 

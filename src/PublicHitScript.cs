@@ -2,7 +2,6 @@ using Invector;
 using Invector.CharacterController;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
