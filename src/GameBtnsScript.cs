@@ -45,16 +45,16 @@ public class GameBtnsScript : MonoBehaviour
 		this.isToggle = !this.isToggle;
 		if (this.isToggle)
 		{
-			foreach (GameObject gameObject in this.weaponbtn)
+			foreach (GameObject btn in this.weaponbtn)
 			{
-				gameObject.GetComponent<TweenPosition>().PlayForward();
+				btn.GetComponent<TweenPosition>().PlayForward();
 			}
 		}
 		else
 		{
-			foreach (GameObject gameObject2 in this.weaponbtn)
+			foreach (GameObject btn in this.weaponbtn)
 			{
-				gameObject2.GetComponent<TweenPosition>().PlayReverse();
+				btn.GetComponent<TweenPosition>().PlayReverse();
 			}
 		}
 		// Disabling the scale tween stops the toggle button's scale animation from the first press

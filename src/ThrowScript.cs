@@ -14,11 +14,11 @@ public class ThrowScript : MonoBehaviour
     public void ThrowObject()
     {
         // Spawns 2 units above the player, facing the player's rotation.
-        GameObject gameObject = UnityEngine.Object.Instantiate(this.GS.sampleCube, this.GS.Player.transform.position + new Vector3(0f, 2f, 0f), this.GS.Player.transform.rotation);
-        gameObject.GetComponent<BoxCollider>().isTrigger = true;
-        gameObject.AddComponent<Rigidbody>();
+        GameObject fidget = UnityEngine.Object.Instantiate(this.GS.sampleCube, this.GS.Player.transform.position + new Vector3(0f, 2f, 0f), this.GS.Player.transform.rotation);
+        fidget.GetComponent<BoxCollider>().isTrigger = true;
+        fidget.AddComponent<Rigidbody>();
         // The impulse goes along the player's "fidgetDirection" child, scaled by throwPower.
-        gameObject.GetComponent<Rigidbody>().AddForce(this.GS.Player.transform.FindChild("fidgetDirection").transform.forward * this.GS.throwPower, ForceMode.Impulse);
+        fidget.GetComponent<Rigidbody>().AddForce(this.GS.Player.transform.FindChild("fidgetDirection").transform.forward * this.GS.throwPower, ForceMode.Impulse);
         base.StartCoroutine(this.EnableThrowing());
     }
 

@@ -10,22 +10,22 @@ public class UIViewport : MonoBehaviour
 			// Only the top-left marker's active state decides whether this camera renders.
 			if (this.topLeft.gameObject.activeInHierarchy)
 			{
-				Vector3 vector = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
-				Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
+				Vector3 topLeftOnScreen = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
+				Vector3 bottomRightOnScreen = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
 				// Screen y grows upward, so the bottom-right marker gives the rect's y and
 				// topLeft.y minus bottomRight.y gives its height. All values are fractions of the
 				// screen, e.g. x 100 on a 1000-wide screen gives 0.1.
-				Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+				Rect rect = new Rect(topLeftOnScreen.x / (float)Screen.width, bottomRightOnScreen.y / (float)Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / (float)Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / (float)Screen.height);
 				// Size scales with the visible fraction, e.g. fullSize 1 and rect height 0.25 give
 				// 0.25.
-				float num = this.fullSize * rect.height;
+				float orthographicSize = this.fullSize * rect.height;
 				if (rect != this.mCam.rect)
 				{
 					this.mCam.rect = rect;
 				}
-				if (this.mCam.orthographicSize != num)
+				if (this.mCam.orthographicSize != orthographicSize)
 				{
-					this.mCam.orthographicSize = num;
+					this.mCam.orthographicSize = orthographicSize;
 				}
 				this.mCam.enabled = true;
 			}

@@ -13,11 +13,11 @@ namespace Invector
             Vector3 center = bounds.center;
             // Height offset scales with the bounds diagonal: a diagonal of 2 and offset 0.5 lifts
             // the point 1 unit above centre.
-            float num = Vector3.Distance(bounds.min, bounds.max);
-            Vector3 vector = center + new Vector3(0f, num * _heightOffset, 0f);
+            float diagonal = Vector3.Distance(bounds.min, bounds.max);
+            Vector3 point = center + new Vector3(0f, diagonal * _heightOffset, 0f);
             RectTransform rectTransform = canvas.transform as RectTransform;
-            Vector2 vector2 = cam.WorldToViewportPoint(vector);
-            return new Vector2((vector2.x * rectTransform.sizeDelta.x) - (rectTransform.sizeDelta.x * 0.5f), (vector2.y * rectTransform.sizeDelta.y) - (rectTransform.sizeDelta.y * 0.5f));
+            Vector2 viewportPoint = cam.WorldToViewportPoint(point);
+            return new Vector2((viewportPoint.x * rectTransform.sizeDelta.x) - (rectTransform.sizeDelta.x * 0.5f), (viewportPoint.y * rectTransform.sizeDelta.y) - (rectTransform.sizeDelta.y * 0.5f));
         }
 
         public static Vector3 GetPointOffBoundsCenter(this Transform target, float _heightOffset)
@@ -25,8 +25,8 @@ namespace Invector
             // The target must have a Collider.
             Bounds bounds = target.GetComponent<Collider>().bounds;
             Vector3 center = bounds.center;
-            float num = Vector3.Distance(bounds.min, bounds.max);
-            return center + new Vector3(0f, num * _heightOffset, 0f);
+            float diagonal = Vector3.Distance(bounds.min, bounds.max);
+            return center + new Vector3(0f, diagonal * _heightOffset, 0f);
         }
     }
 }
