@@ -229,7 +229,7 @@ public class FightingScript : MonoBehaviour {
 		}
 	}
 	private void BloodEffect() {
-		GameObject blood = Instantiate(bloodObj,transform.position+new Vector3(0,2,0),transform.rotation) as GameObject;
+		GameObject blood = Instantiate(bloodObj,transform.position+new Vector3(0,2,0),transform.rotation);
 		Destroy(blood, 2f);
 	}
 	private void HitSound() {

@@ -112,7 +112,7 @@ public class LevelManager : MonoBehaviour
         // With no stops the bus heads straight to the end point.
         if (StopsCount >= 1)
         {
-            destination = objectsList.ToArray().GetValue(0) as GameObject;
+            destination = objectsList[0];
         }
         else
         {

@@ -30,7 +30,6 @@ public class PublicHitScript : MonoBehaviour
 		// The fail screen appears 3 seconds after the hit, while the death animation plays.
 		yield return new WaitForSeconds(3f);
 		this.uicontroller.LevelFail();
-		yield break;
 	}
 
 	private void Start()

@@ -64,6 +64,5 @@ public class SetTrailOnKicks : MonoBehaviour
             objectParam.GetComponent<Trail>().Emit = false;
             this.swordPlayer.GetComponent<SphereCollider>().enabled = false;
         }
-		yield break;
     }
 }

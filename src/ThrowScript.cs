@@ -29,6 +29,5 @@ public class ThrowScript : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
         this.GS.isFidgetThrowing = false;
-		yield break;
     }
 }

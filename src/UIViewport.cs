@@ -15,7 +15,7 @@ public class UIViewport : MonoBehaviour
 				// Screen y grows upward, so the bottom-right marker gives the rect's y and
 				// topLeft.y minus bottomRight.y gives its height. All values are fractions of the
 				// screen, e.g. x 100 on a 1000-wide screen gives 0.1.
-				Rect rect = new Rect(topLeftOnScreen.x / (float)Screen.width, bottomRightOnScreen.y / (float)Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / (float)Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / (float)Screen.height);
+				Rect rect = new Rect(topLeftOnScreen.x / Screen.width, bottomRightOnScreen.y / Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / Screen.height);
 				// Size scales with the visible fraction, e.g. fullSize 1 and rect height 0.25 give
 				// 0.25.
 				float orthographicSize = this.fullSize * rect.height;

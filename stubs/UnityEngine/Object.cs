@@ -112,11 +112,6 @@ namespace UnityEngine
             return (T)Clone(original, t => { t.position = position; t.rotation = rotation; });
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, t => { t.position = position; t.rotation = rotation; });
-        }
-
         // Copies the whole hierarchy; fields that point into the original point into the copy.
         static Object Clone(Object original, Action<Transform> place)
         {
