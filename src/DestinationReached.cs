@@ -16,12 +16,12 @@ public class DestinationReached : MonoBehaviour
         {
             if (isFinalTask)
             {
-                ScriptManager Gm = this.Gm.GetComponent<ScriptManager>();
-                if(Gm.level == 1)
+                ScriptManager manager = Gm.GetComponent<ScriptManager>();
+                if(manager.level == 1)
                 {
                     other.GetComponent<Animator>().SetTrigger("sit");
                 }
-                    Gm.LevelComplete();
+                    manager.LevelComplete();
             }
             else
             {

@@ -239,13 +239,13 @@ public class GameScript : MonoBehaviour
 		}
 	}
 	//Gangsters Movement On Scene Cuts
-	void SetAllNavmesMovements(bool StopFlag){
+	void SetAllNavmesMovements(bool canMove){
 		foreach (UnityEngine.AI.NavMeshAgent sa in FindObjectsOfType<UnityEngine.AI.NavMeshAgent>()){
 			
 			if(sa.GetComponent<NavAgentMove>()){
-			sa.GetComponent<NavAgentMove>().enabled=StopFlag;
+			sa.GetComponent<NavAgentMove>().enabled=canMove;
 			}
-			if(!StopFlag){
+			if(!canMove){
 				sa.GetComponent<UnityEngine.AI.NavMeshAgent>().Stop();
 			}
 			else{

@@ -339,7 +339,7 @@ public class MainMenuSC : MonoBehaviour
 
 	}
 
-	public void LevelSelected(int sender)
+	public void LevelSelected(int levelNo)
 	{
 		if (ConsoliAds.Instance)
 		{
@@ -350,8 +350,8 @@ public class MainMenuSC : MonoBehaviour
 		buttons[4].GetComponent<TweenPosition>().PlayReverse();
 
 
-		PlayerPrefs.SetInt("LevelNumber", sender);
-		levelSelectedNumber = sender;
+		PlayerPrefs.SetInt("LevelNumber", levelNo);
+		levelSelectedNumber = levelNo;
 
 		EnablePlayer();
 
@@ -391,9 +391,9 @@ public class MainMenuSC : MonoBehaviour
 		// first.
 		if (!canPressBack) return;
 
-		foreach (GameObject sender in FindObjectsOfType(typeof(GameObject)))
+		foreach (GameObject sceneObject in FindObjectsOfType(typeof(GameObject)))
 		{
-			if (sender.GetComponent<TweenPosition>() && sender.GetComponent<TweenPosition>().isActiveAndEnabled)
+			if (sceneObject.GetComponent<TweenPosition>() && sceneObject.GetComponent<TweenPosition>().isActiveAndEnabled)
 			{
 				return;
 			}
