@@ -240,16 +240,16 @@ public class GameScript : MonoBehaviour
 	}
 	//Gangsters Movement On Scene Cuts
 	void SetAllNavmesMovements(bool canMove){
-		foreach (UnityEngine.AI.NavMeshAgent sa in FindObjectsOfType<UnityEngine.AI.NavMeshAgent>()){
+		foreach (UnityEngine.AI.NavMeshAgent agent in FindObjectsOfType<UnityEngine.AI.NavMeshAgent>()){
 			
-			if(sa.GetComponent<NavAgentMove>()){
-			sa.GetComponent<NavAgentMove>().enabled=canMove;
+			if(agent.GetComponent<NavAgentMove>()){
+			agent.GetComponent<NavAgentMove>().enabled=canMove;
 			}
 			if(!canMove){
-				sa.GetComponent<UnityEngine.AI.NavMeshAgent>().Stop();
+				agent.Stop();
 			}
 			else{
-			sa.GetComponent<UnityEngine.AI.NavMeshAgent>().Resume();
+			agent.Resume();
 			}
 		}
 	}

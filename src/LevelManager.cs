@@ -20,7 +20,7 @@ public class LevelManager : MonoBehaviour
     public List<GameObject> PassengersList;
     public GameObject briefingPanel;
     public GameObject TrafficText;
-    TimerScript G_Manager;
+    TimerScript timer;
     public GameObject parkingImage;
     public GameObject CamPos;
     public GameObject currentCamTarget;
@@ -52,7 +52,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(0.45f);
         if (GameObject.Find("BGSound"))
         { GameObject.Find("BGSound").GetComponent<AudioSource>().volume = GameObject.Find("BGSound").GetComponent<AudioSource>().volume / 3.0f; }
-        G_Manager = GameObject.Find("GameManager").GetComponent<TimerScript>();
+        timer = GameObject.Find("GameManager").GetComponent<TimerScript>();
         // Levels are 1-based in PlayerPrefs; level N uses child N-1 of Levels, so a stored value
         // past the child count throws.
         CurrentLevelNum = PlayerPrefs.GetInt("LevelNumber", 1);
@@ -86,7 +86,7 @@ public class LevelManager : MonoBehaviour
             // gives 90 seconds; a non-numeric name makes int.Parse throw.
             if (child.gameObject.tag == "time")
             {
-                G_Manager.GetComponent<TimerScript>().countDownSeconds = int.Parse(child.gameObject.name);
+                timer.countDownSeconds = int.Parse(child.gameObject.name);
             }
             // This is overwritten on every child and then forced true below, so the loop result
             // never counts.
