@@ -890,9 +890,9 @@ public class GameScript : MonoBehaviour
 		
 	}
 
-	IEnumerator LoadScene(int levelnumberParam){
+	IEnumerator LoadScene(int sceneIndex){
 		Debug.LogWarning("ASYNC LOAD STARTED - DO NOT EXIT PLAY MODE UNTIL SCENE LOADS... UNITY WILL CRASH");
-		async = Application.LoadLevelAsync (levelnumberParam);
+		async = Application.LoadLevelAsync (sceneIndex);
 		// Holds the loaded scene back until ActivateScene, so loading can finish while the screen
 		// fades.
 		async.allowSceneActivation=false;

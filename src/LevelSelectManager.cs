@@ -78,14 +78,14 @@ public class LevelSelectManager : MonoBehaviour
 
 	void AssignLockButtons()
 	{
-		Transform tempParent = GameObject.Find("Locks").transform;
+		Transform locks = GameObject.Find("Locks").transform;
 		// Fixed at nine slots, so the first child of "Locks" may hold at most nine children.
 		lockBtns = new GameObject[9];
 
 		int i = 0;
-		foreach (Transform temp in tempParent.GetChild(0))
+		foreach (Transform lockBtn in locks.GetChild(0))
 		{
-			lockBtns[i++] = temp.gameObject;
+			lockBtns[i++] = lockBtn.gameObject;
 		}
 	}
 }

@@ -41,10 +41,10 @@ public class MainMenuSC : MonoBehaviour
 
 
 
-	void ImagesAnimations(int alpaParam, int time)
+	void ImagesAnimations(int alpha, int time)
 	{
-		ContentImage.GetComponent<Image>().CrossFadeAlpha(alpaParam, time, false);
-		ContentImage.transform.GetChild(0).GetComponent<Text>().CrossFadeAlpha(alpaParam, time, false);
+		ContentImage.GetComponent<Image>().CrossFadeAlpha(alpha, time, false);
+		ContentImage.transform.GetChild(0).GetComponent<Text>().CrossFadeAlpha(alpha, time, false);
 	}
 	IEnumerator FadeContentBG()
 	{
@@ -302,15 +302,15 @@ public class MainMenuSC : MonoBehaviour
 		}
 	}
 
-	IEnumerator EnableModes(string param)
+	IEnumerator EnableModes(string screen)
 	{
 		canPressBack = false;
 		yield return new WaitForSeconds(1);
-		if (param == "mode")
+		if (screen == "mode")
 		{
 			canPressBack = false;
 		}
-		if (param == "level")
+		if (screen == "level")
 		{
 			if (ConsoliAds.Instance)
 			{
@@ -433,9 +433,9 @@ public class MainMenuSC : MonoBehaviour
 		}
 	}
 
-	void CheckUnlockedLevels(string Param)
+	void CheckUnlockedLevels(string key)
 	{
-		UnlockedLevel = PlayerPrefs.GetInt(Param, 1);
+		UnlockedLevel = PlayerPrefs.GetInt(key, 1);
 		print("unlocked levels?" + UnlockedLevel);
 		// Assumes LevelBtnParent has at least 10 children; level i+1 is enabled when i+1 is at
 		// most UnlockedLevel, e.g. 3 unlocks the first three.
@@ -490,10 +490,10 @@ public class MainMenuSC : MonoBehaviour
 	bool isSFX;
 	bool isGraphics;
 
-	public void btnSettingsClicked(bool flag)
+	public void btnSettingsClicked(bool show)
 	{
-		SettingsBG.SetActive(flag);
-		HideUIMain(!flag);
+		SettingsBG.SetActive(show);
+		HideUIMain(!show);
 		SetCheckBoxesInit();
 	}
 

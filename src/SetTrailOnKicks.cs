@@ -45,10 +45,10 @@ public class SetTrailOnKicks : MonoBehaviour
     /// Each call starts its own timer, so an earlier timer still switches the effect off at its own
     /// time even after a later call.
     /// </summary>
-    private IEnumerator DisableRay(GameObject objectParam)
+    private IEnumerator DisableRay(GameObject trail)
     {
         // Punch trails stop after 0.7 seconds; every other trail runs for 2 seconds.
-        if (objectParam == this.punchTrail)
+        if (trail == this.punchTrail)
         {
             yield return new WaitForSeconds(0.7f);
         }
@@ -56,12 +56,12 @@ public class SetTrailOnKicks : MonoBehaviour
         {
             yield return new WaitForSeconds(2f);
         }
-        objectParam.GetComponent<SmokeTrail>().Emit = false;
+        trail.GetComponent<SmokeTrail>().Emit = false;
         // Only the sword also stops its second trail and its hit collider, matching what
         // SwordTrail turned on.
-        if (objectParam == this.SwordRay)
+        if (trail == this.SwordRay)
         {
-            objectParam.GetComponent<Trail>().Emit = false;
+            trail.GetComponent<Trail>().Emit = false;
             this.swordPlayer.GetComponent<SphereCollider>().enabled = false;
         }
     }
