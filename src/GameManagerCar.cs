@@ -31,7 +31,7 @@ public class GameManagerCar : MonoBehaviour {
         // Alpha B0 keeps both checkpoint colours partly see-through.
         ColorUtility.TryParseHtmlString("#00B910B0", out GreenColor);
         ColorUtility.TryParseHtmlString("#FFFFFFB0", out GrayColor);
-        UIC = FindObjectOfType<UIController>().GetComponent<UIController>();
+        UIC = FindObjectOfType<UIController>();
         // Stored level is 1-based, so the default 1 gives index 0.
         CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1) - 1;
         SelectedVehicle = GameObject.FindGameObjectWithTag("Vehicle");

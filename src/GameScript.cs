@@ -588,7 +588,7 @@ public class GameScript : MonoBehaviour
 			uicontroller.ShowUI();
 			SetAllNavmesMovements(true);
 			if(level6ObjectiveIndex==5){
-				level6Assets.gameObject.SetActive(true);
+				level6Assets.SetActive(true);
 				ResumerPlayer();
 			}
 			if(level6ObjectiveIndex==7){
@@ -771,7 +771,7 @@ public class GameScript : MonoBehaviour
 		for (int i=0; i<text.Length; i++)
 		{
 			gradualText += text[i];
-			obj.text = gradualText + "";
+			obj.text = gradualText;
 	 		yield return new WaitForSeconds (speed);
 		}
 		ObjectiveTextImage.transform.GetChild(1).GetComponent<Button>().interactable=true;

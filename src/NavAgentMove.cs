@@ -180,7 +180,7 @@ public class NavAgentMove : MonoBehaviour {
 						// block runs once.
 						if (FollowObject.transform.GetChild (Childindex).transform.name == "finalGObject") {
 							anim.SetFloat ("AxisY", 1f);
-							FollowObject = GameObject.Find ("finalGObjectRunDest").gameObject;
+							FollowObject = GameObject.Find ("finalGObjectRunDest");
 							agent.SetDestination (GameObject.Find ("finalGObjectRunDest").transform.position);
 
 							GameObject.Find ("UIController").GetComponent<UIController> ().LevelFail ();
